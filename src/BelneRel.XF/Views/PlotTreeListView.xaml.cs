@@ -1,0 +1,16 @@
+using BelneRel.XF.Controls;
+using Xamarin.CommunityToolkit.Extensions;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BelneRel.XF.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class PlotTreeListView : InitializableContentPage
+    {
+        public PlotTreeListView()
+        {
+            InitializeComponent();
+        }
+    }
+}

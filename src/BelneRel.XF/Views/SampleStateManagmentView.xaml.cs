@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BelneRel.XF.Views
+{
+	[XamlCompilation (XamlCompilationOptions.Compile)]
+	public partial class SampleStateManagmentView : TabbedPage
+	{
+
+		public SampleStateManagmentView ()
+		{
+			InitializeComponent ();
+		}
+	}
+}
