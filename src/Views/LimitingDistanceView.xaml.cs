@@ -9,7 +9,6 @@ using Xamarin.Forms.Xaml;
 
 namespace BelneRel.XF.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LimitingDistanceView : InitializableContentPage
     {
         private LimitingDistanceViewModel _vm;

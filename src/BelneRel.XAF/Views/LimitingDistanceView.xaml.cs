@@ -11,6 +11,10 @@ namespace BelneRel.XF.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LimitingDistanceView : BelneRel.XF.Controls.InitializableContentPage
     {
+        private Xamarin.CommunityToolkit.UI.Views.Expander _expander;
+        private Label _stratumSummaryHeader, _dbhEntryHeader, _slopePCTEntryHeading, _slopeDistanceEntryHeading, _measuringToPickerHeading, _limitingDistanceLabel, _treeInOutLabel, _azimuthEntryHeading, _treeNumberHeading;
+        private Entry _dbhEntry, _slopePctEntry, _slopeDistanceEntry, _azimuthEntry;
+
         private void InitializeComponent()
         {
             object GetResource(string key)

@@ -1,5 +1,4 @@
 using BelneRel.XF.Controls;
-using Xamarin.CommunityToolkit.Extensions;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

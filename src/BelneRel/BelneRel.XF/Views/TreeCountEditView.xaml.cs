@@ -6,6 +6,16 @@ namespace BelneRel.XF.Views
 {
 	public partial class TreeCountEditView : InitializableContentPage
 	{
+		private Label _stratumHeader, _stratumLabel, _sampleGroupHeader, _sampleGroupLabel, _speciesHeader, _speciesLabel, _liveDeadHeader, _liveDeadLabel;
+		private Entry _treeCountDifferenceEntry, _initialsEntry;
+		private ValuePicker _initialsPicker;
+		private Button _cancelButton;
+
+		public TreeCountEditView()
+		{
+			InitializeComponent();
+		}
+
 		private void InitializeComponent()
 		{
 			var appResources = Application.Current.Resources;

@@ -1,4 +1,3 @@
-using Backpack.XF.Converters;
 using CruiseDAL.V3.Models;
 using BelneRel.XF.Constants;
 using BelneRel.XF.Controls;

@@ -56,7 +56,7 @@ namespace BelneRel.XF.Views
 
                 var grid = new Grid();
                 grid.RowDefinitions = new RowDefinitionCollection { new RowDefinition { Height = GridLength.Star } };
-                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = (GridLength)FindResource("minTouchableWidth") });
+                grid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength((double)FindResource("minTouchableWidth")) });
                 grid.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Star });
 
                 var radioIndicator = new AbsoluteLayout();
@@ -87,8 +87,8 @@ namespace BelneRel.XF.Views
                 grid.Children.Add(radioIndicator);
 
                 var content = new StackLayout { Orientation = StackOrientation.Vertical };
-                content.SetBinding(BindableObject.BindingContextProperty, new Binding("BindingContext", source: RelativeBindingSource.Self));
-                content.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsChecked", source: RelativeBindingSource.Self));
+                content.SetBinding(BindableObject.BindingContextProperty, new Binding("BindingContext", source: RelativeBindingSource.TemplatedParent));
+                content.SetBinding(VisualElement.IsEnabledProperty, new Binding("IsChecked", source: RelativeBindingSource.TemplatedParent));
                 Grid.SetColumn(content, 1);
 
                 content.Children.Add(new Label { Text = "Variable Radius Plot - BAF" });

@@ -1,0 +1,7 @@
+namespace BelneRel.XF.Constants
+{
+    public static class Fonts
+    {
+        public const string FAsolid = "FA-solid";
+    }
+}

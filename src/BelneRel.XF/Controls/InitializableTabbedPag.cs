@@ -1,0 +1,13 @@
+using BelneRel.XF.ViewModels;
+using Prism.Navigation;
+using Xamarin.Forms;
+
+namespace BelneRel.XF.Controls
+{
+    public class InitializableTabbedPag : TabbedPage
+    {
+        internal void Initialize(INavigationParameters parameters) => OnNavigatedTo(parameters);
+
+        protected virtual void OnNavigatedTo(INavigationParameters parameters) => (BindingContext as ViewModelBase)?.Load(parameters);
+    }
+}

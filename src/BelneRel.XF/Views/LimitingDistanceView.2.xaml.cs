@@ -1,8 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace BelneRel.XF.Views {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class LimitingDistanceView : BelneRel.XF.Controls.InitializableContentPage {
-    }
-}

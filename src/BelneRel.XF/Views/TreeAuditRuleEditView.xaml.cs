@@ -1,0 +1,12 @@
+using BelneRel.XF.Controls;
+
+namespace BelneRel.XF.Views
+{
+    public partial class TreeAuditRuleEditView : InitializableContentPage
+    {
+        public TreeAuditRuleEditView()
+        {
+            InitializeComponent();
+        }
+    }
+}

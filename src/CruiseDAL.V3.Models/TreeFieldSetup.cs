@@ -1,0 +1,12 @@
+namespace CruiseDAL.V3.Models
+{
+    public class TreeFieldSetup
+    {
+        public string CruiseID { get; set; }
+        public string StratumCode { get; set; }
+        public string Field { get; set; }
+        public int FieldOrder { get; set; }
+
+        public override string ToString() => Field;
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BelneRel.XF.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class SampleStateManagmentOtherDevicesView : ContentPage
+    {
+        public SampleStateManagmentOtherDevicesView()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,16 @@
+// Stand-in for Prism: the parameters a page is opened with.
+using System.Collections.Generic;
+
+namespace Prism.Navigation
+{
+    public interface INavigationParameters : IEnumerable<KeyValuePair<string, object>>
+    {
+        int Count { get; }
+        IEnumerable<string> Keys { get; }
+        object this[string key] { get; }
+        void Add(string key, object value);
+        bool ContainsKey(string key);
+        T GetValue<T>(string key);
+        bool TryGetValue<T>(string key, out T value);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Xamarin.Forms (no screen): shapes (brushes kept, nothing drawn).
+namespace Xamarin.Forms.Shapes;
+
+public abstract class Shape : View
+{
+    public Brush Fill { get; set; }
+    public Brush Stroke { get; set; }
+}
+
+public sealed class Ellipse : Shape { }
