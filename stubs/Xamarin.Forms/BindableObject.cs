@@ -1,34 +1,27 @@
 // Stand-in for Xamarin.Forms (no screen): bindable properties and objects: values, priorities and bindings.
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using static System.Globalization.CultureInfo;
 
 namespace Xamarin.Forms;
 
-public enum BindingMode { Default, TwoWay, OneWay, OneWayToSource, OneTime }
+public enum BindingMode { Default, TwoWay, OneWay }
 
 public sealed class BindableProperty
 {
-    public delegate void BindingPropertyChangedDelegate(BindableObject bindable, object oldValue, object newValue);
-    public delegate object CreateDefaultValueDelegate(BindableObject bindable);
-
-    internal BindingPropertyChangedDelegate Changed;
-    internal CreateDefaultValueDelegate Creator;
+    internal Action<BindableObject, object, object> Changed;
+    internal Func<BindableObject, object> Creator;
+    internal object DefaultValue;
+    internal BindingMode Mode;
     public string PropertyName { get; private init; }
     public Type ReturnType { get; private init; }
-    public Type DeclaringType { get; private init; }
-    public object DefaultValue { get; private init; }
-    public BindingMode DefaultBindingMode { get; private init; }
 
     public static BindableProperty Create(string propertyName, Type returnType, Type declaringType, object defaultValue = null, BindingMode defaultBindingMode = BindingMode.OneWay,
-        BindingPropertyChangedDelegate propertyChanged = null, CreateDefaultValueDelegate defaultValueCreator = null)
-    {
-        if (!BindableObject.TryConvert(ref defaultValue, returnType)) defaultValue = Activator.CreateInstance(returnType);
-        return new() { PropertyName = propertyName, ReturnType = returnType, DeclaringType = declaringType, DefaultValue = defaultValue, DefaultBindingMode = defaultBindingMode, Changed = propertyChanged, Creator = defaultValueCreator };
-    }
+        Action<BindableObject, object, object> propertyChanged = null, Func<BindableObject, object> defaultValueCreator = null) =>
+        new() { PropertyName = propertyName, ReturnType = returnType, DefaultValue = BindableObject.TryConvert(ref defaultValue, returnType) ? defaultValue : Activator.CreateInstance(returnType),
+            Mode = defaultBindingMode, Changed = propertyChanged, Creator = defaultValueCreator };
 
-    public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType, object defaultValue = null, BindingMode defaultBindingMode = BindingMode.OneWay,
-        BindingPropertyChangedDelegate propertyChanged = null, CreateDefaultValueDelegate defaultValueCreator = null) =>
-        Create(propertyName, returnType, declaringType, defaultValue, defaultBindingMode, propertyChanged, defaultValueCreator);
+    public static BindableProperty CreateAttached(string propertyName, Type returnType, Type declaringType, object defaultValue = null) => Create(propertyName, returnType, declaringType, defaultValue);
 }
 
 public abstract class BindableObject : INotifyPropertyChanged
@@ -39,32 +32,33 @@ public abstract class BindableObject : INotifyPropertyChanged
     object _lastContext;
 
     public event PropertyChangedEventHandler PropertyChanged;
-    public event EventHandler BindingContextChanged;
 
     public object BindingContext { get => _values.TryGetValue(BindingContextProperty, out var s) && s.Pri > 0 ? s.Value : _inherited; set => SetValue(BindingContextProperty, value); }
 
     public object GetValue(BindableProperty property) => property == BindingContextProperty ? BindingContext : At(property).Value;
     public void SetValue(BindableProperty property, object value) => Set(property, value, 2, true, true);
-    public void ClearValue(BindableProperty property) => Reset(property, 2);
-    public void SetBinding(BindableProperty targetProperty, BindingBase binding) => At(targetProperty).Bind(this, targetProperty, binding as Binding);
+    public void SetBinding(BindableProperty targetProperty, Binding binding) => At(targetProperty).Bind(binding);
 
-    protected virtual void OnBindingContextChanged() => BindingContextChanged?.Invoke(this, EventArgs.Empty);
-    protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+    protected virtual void OnBindingContextChanged() { }
+    protected virtual void OnPropertyChanged([CallerMemberName] string propertyName = null) => PropertyChanged?.Invoke(this, new(propertyName));
 
-    internal static BindableProperty Of<T>(string name, object defaultValue = null, BindingMode mode = BindingMode.OneWay, BindableProperty.BindingPropertyChangedDelegate changed = null) =>
-        BindableProperty.Create(name, typeof(T), null, defaultValue, mode, propertyChanged: changed);
+    internal static BindableProperty Of<T>(string name, object defaultValue = null, BindingMode mode = BindingMode.OneWay, Action<BindableObject, object, object> changed = null) =>
+        BindableProperty.Create(name, typeof(T), null, defaultValue, mode, changed);
 
-    internal static void Run(ICommand command, object parameter)
+    // The Command and CommandParameter of the controls that run a command.
+    internal static readonly BindableProperty Cmd = Of<ICommand>("Command"), Arg = Of<object>("CommandParameter");
+
+    internal void RunCommand()
     {
-        if (command?.CanExecute(parameter) == true) command.Execute(parameter);
+        if (GetValue(Cmd) is ICommand c && c.CanExecute(GetValue(Arg))) c.Execute(GetValue(Arg));
     }
 
-    // pri: 0 default, 1 style, 2 local or binding; push: to a TwoWay/OneWayToSource binding's source.
+    // pri: 0 default, 1 style, 2 local or binding; push: to a TwoWay binding's source.
     internal void Set(BindableProperty p, object value, int pri, bool push, bool clearOneWay = false)
     {
         var s = At(p);
         if (pri < s.Pri) return;
-        if (clearOneWay && s.B != null && s.Mode(p) is BindingMode.OneWay or BindingMode.OneTime) s.Bind(this, p, null);
+        if (clearOneWay && s.B != null && !s.TwoWay) s.Bind(null);
         if (!TryConvert(ref value, p.ReturnType)) value ??= p.DefaultValue;
         var old = GetValue(p);
         s.Pri = pri;
@@ -78,7 +72,7 @@ public abstract class BindableObject : INotifyPropertyChanged
             s.Value = value;
             p.Changed?.Invoke(this, old, value);
             OnPropertyChanged(p.PropertyName);
-            if (push) s.Push(this, p);
+            if (push) s.Push();
         }
     }
 
@@ -92,14 +86,14 @@ public abstract class BindableObject : INotifyPropertyChanged
     internal void Inherit(object context)
     {
         _inherited = context;
-        if (_values.TryGetValue(BindingContextProperty, out var s)) s.Apply(this, BindingContextProperty);
+        if (_values.TryGetValue(BindingContextProperty, out var s)) s.Apply();
         ContextCheck();
     }
 
     internal void ApplyBindings(bool withContext)
     {
         foreach (var (p, s) in _values.ToArray())
-            if (s.B != null && (withContext || p != BindingContextProperty)) s.Apply(this, p);
+            if (s.B != null && (withContext || p != BindingContextProperty)) s.Apply();
     }
 
     internal void ContextCheck()
@@ -123,27 +117,23 @@ public abstract class BindableObject : INotifyPropertyChanged
         var t = Nullable.GetUnderlyingType(type) ?? type;
         try
         {
-            var op = t.GetMethod("op_Implicit", new[] { value.GetType() });
-            value = op?.ReturnType == t ? op.Invoke(null, new[] { value })
+            var op = t.GetMethod("op_Implicit", [value.GetType()]);
+            value = op?.ReturnType == t ? op.Invoke(null, [value])
                 : value is "" && (t != type || !t.IsValueType) ? null
-                : t == typeof(string) ? Convert.ToString(value, CultureInfo.InvariantCulture)
+                : t == typeof(string) ? Convert.ToString(value, InvariantCulture)
                 : t.IsEnum ? (value is string e ? Enum.Parse(t, e, true) : Enum.ToObject(t, value))
-                : Convert.ChangeType(value, t, CultureInfo.InvariantCulture);
+                : Convert.ChangeType(value, t, InvariantCulture);
             return true;
         }
-        catch (Exception)
+        catch
         {
             return false;
         }
     }
 
-    Slot At(BindableProperty p)
-    {
-        if (!_values.TryGetValue(p, out var s)) _values[p] = s = new Slot { Value = p.Creator?.Invoke(this) ?? p.DefaultValue };
-        return s;
-    }
+    Slot At(BindableProperty p) => _values.TryGetValue(p, out var s) ? s : _values[p] = new(this, p) { Value = p.Creator?.Invoke(this) ?? p.DefaultValue };
 
-    sealed class Slot
+    sealed class Slot(BindableObject target, BindableProperty p)
     {
         public object Value;
         public int Pri;
@@ -152,16 +142,16 @@ public abstract class BindableObject : INotifyPropertyChanged
         object _source;
         PropertyInfo _prop;
 
-        public BindingMode Mode(BindableProperty p) => B.Mode == BindingMode.Default ? p.DefaultBindingMode : B.Mode;
+        public bool TwoWay => (B.Mode == BindingMode.Default ? p.Mode : B.Mode) == BindingMode.TwoWay;
 
-        public void Bind(BindableObject target, BindableProperty p, Binding binding)
+        public void Bind(Binding binding)
         {
             B = binding;
-            Apply(target, p);
+            Apply();
         }
 
         // Source to target, re-applied when an object on the path notifies.
-        public void Apply(BindableObject target, BindableProperty p)
+        public void Apply()
         {
             foreach (var (n, h) in _hooks) n.PropertyChanged -= h;
             _hooks.Clear();
@@ -178,7 +168,7 @@ public abstract class BindableObject : INotifyPropertyChanged
             {
                 if (value is INotifyPropertyChanged n)
                 {
-                    PropertyChangedEventHandler h = (_, e) => { if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == part) Apply(target, p); };
+                    PropertyChangedEventHandler h = (_, e) => { if (string.IsNullOrEmpty(e.PropertyName) || e.PropertyName == part) Apply(); };
                     n.PropertyChanged += h;
                     _hooks.Add((n, h));
                 }
@@ -187,22 +177,17 @@ public abstract class BindableObject : INotifyPropertyChanged
                 if (!(found = _prop != null)) break;
                 value = _prop.GetValue(value);
             }
-            if (Mode(p) == BindingMode.OneWayToSource)
-            {
-                Push(target, p);
-                return;
-            }
-            if (found && B.Converter != null) value = B.Converter.Convert(value, p.ReturnType, B.ConverterParameter, CultureInfo.InvariantCulture);
+            if (found && B.Converter != null) value = B.Converter.Convert(value, p.ReturnType, null, InvariantCulture);
             value = !found ? B.FallbackValue ?? p.DefaultValue : value == null && B.TargetNullValue != null ? B.TargetNullValue
-                : B.StringFormat != null ? string.Format(CultureInfo.InvariantCulture, B.StringFormat, value) : value;
+                : B.StringFormat != null ? string.Format(InvariantCulture, B.StringFormat, value) : value;
             if (TryConvert(ref value, p.ReturnType)) target.Set(p, value, 2, false);
         }
 
-        public void Push(BindableObject target, BindableProperty p)
+        public void Push()
         {
-            if (_prop?.CanWrite != true || Mode(p) is not (BindingMode.TwoWay or BindingMode.OneWayToSource)) return;
+            if (_prop?.CanWrite != true || !TwoWay) return;
             var value = target.GetValue(p);
-            if (B.Converter != null) value = B.Converter.ConvertBack(value, _prop.PropertyType, B.ConverterParameter, CultureInfo.InvariantCulture);
+            if (B.Converter != null) value = B.Converter.ConvertBack(value, _prop.PropertyType, null, InvariantCulture);
             if (TryConvert(ref value, _prop.PropertyType)) _prop.SetValue(_source, value);
         }
     }

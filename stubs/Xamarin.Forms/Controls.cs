@@ -8,7 +8,6 @@ public class Label : View
         HorizontalTextAlignmentProperty = Of<TextAlignment>("HorizontalTextAlignment"), VerticalTextAlignmentProperty = Of<TextAlignment>("VerticalTextAlignment");
 
     public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-    public double FontSize { get => (double)GetValue(FontSizeProperty); set => SetValue(FontSizeProperty, value); }
     public TextAlignment VerticalTextAlignment { get => (TextAlignment)GetValue(VerticalTextAlignmentProperty); set => SetValue(VerticalTextAlignmentProperty, value); }
     public FontAttributes FontAttributes { get; set; }
     public string FontFamily { get; set; }
@@ -16,13 +15,10 @@ public class Label : View
 
 public class Button : View
 {
-    public static readonly BindableProperty CommandProperty = Of<ICommand>("Command"), CommandParameterProperty = Of<object>("CommandParameter"), CornerRadiusProperty = Of<int>("CornerRadius", -1);
+    public static readonly BindableProperty CommandProperty = Cmd, CommandParameterProperty = Arg, CornerRadiusProperty = Of<int>("CornerRadius", -1);
 
     public event EventHandler Clicked;
 
-    public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-    public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-    public int CornerRadius { get => (int)GetValue(CornerRadiusProperty); set => SetValue(CornerRadiusProperty, value); }
     public string Text { get; set; }
     public string FontFamily { get; set; }
     public ImageSource ImageSource { get; set; }
@@ -31,17 +27,14 @@ public class Button : View
     public void SendClicked()
     {
         if (!IsEnabled) return;
-        Run(Command, CommandParameter);
+        RunCommand();
         Clicked?.Invoke(this, EventArgs.Empty);
     }
 }
 
 public class InputView : View
 {
-    public static readonly BindableProperty TextProperty = Of<string>("Text", null, BindingMode.TwoWay, (b, o, n) => ((InputView)b).TextChanged?.Invoke(b, new TextChangedEventArgs((string)o, (string)n))),
-        KeyboardProperty = Of<Keyboard>("Keyboard", Keyboard.Default);
-
-    public event EventHandler<TextChangedEventArgs> TextChanged;
+    public static readonly BindableProperty TextProperty = Of<string>("Text", null, BindingMode.TwoWay), KeyboardProperty = Of<Keyboard>("Keyboard", Keyboard.Default);
 
     public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
     public Keyboard Keyboard { get => (Keyboard)GetValue(KeyboardProperty); set => SetValue(KeyboardProperty, value); }
@@ -49,28 +42,24 @@ public class InputView : View
     public bool IsReadOnly { get; set; }
 }
 
+// Completed is never raised: nothing types Enter without a screen.
 public class Entry : InputView
 {
-    public event EventHandler Completed;
-
-    public void SendCompleted() => Completed?.Invoke(this, EventArgs.Empty);
+    public event EventHandler Completed { add { } remove { } }
 }
 
 public class Editor : InputView { }
 
 public class Switch : View
 {
-    public static readonly BindableProperty IsToggledProperty = Of<bool>("IsToggled", false, BindingMode.TwoWay, (b, o, n) => ((Switch)b).Toggled?.Invoke(b, new ToggledEventArgs((bool)n))),
-        OnColorProperty = Of<Color>("OnColor"), ThumbColorProperty = Of<Color>("ThumbColor");
-
-    public event EventHandler<ToggledEventArgs> Toggled;
+    public static readonly BindableProperty IsToggledProperty = Of<bool>("IsToggled", false, BindingMode.TwoWay), OnColorProperty = Of<Color>("OnColor"), ThumbColorProperty = Of<Color>("ThumbColor");
 
     public bool IsToggled { get => (bool)GetValue(IsToggledProperty); set => SetValue(IsToggledProperty, value); }
 }
 
 public class Slider : View
 {
-    public static readonly BindableProperty ValueProperty = Of<double>("Value", 0, BindingMode.TwoWay, (b, o, n) => ((Slider)b).ValueChanged?.Invoke(b, new ValueChangedEventArgs((double)o, (double)n))),
+    public static readonly BindableProperty ValueProperty = Of<double>("Value", 0, BindingMode.TwoWay, (b, o, n) => ((Slider)b).ValueChanged?.Invoke(b, new ValueChangedEventArgs((double)n))),
         ThumbColorProperty = Of<Color>("ThumbColor"), MinimumTrackColorProperty = Of<Color>("MinimumTrackColor");
 
     public event EventHandler<ValueChangedEventArgs> ValueChanged;
@@ -82,7 +71,7 @@ public class Slider : View
 
 public class Picker : View
 {
-    public static readonly BindableProperty ItemsSourceProperty = Of<IList>("ItemsSource", null, BindingMode.OneWay, (b, o, n) => ((Picker)b)._sync.Set((IList)n)),
+    public static readonly BindableProperty ItemsSourceProperty = Of<IList>("ItemsSource", changed: (b, o, n) => ((Picker)b)._sync.Set((IList)n)),
         SelectedIndexProperty = Of<int>("SelectedIndex", -1, BindingMode.TwoWay, (b, o, n) => ((Picker)b).FromIndex()),
         SelectedItemProperty = Of<object>("SelectedItem", null, BindingMode.TwoWay, (b, o, n) => ((Picker)b).FromItem());
     readonly ItemsSync _sync;
@@ -95,20 +84,13 @@ public class Picker : View
         FromItem();
     });
 
-    public event EventHandler SelectedIndexChanged;
-
     public IList ItemsSource { get => (IList)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
     public int SelectedIndex { get => (int)GetValue(SelectedIndexProperty); set => SetValue(SelectedIndexProperty, value); }
     public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
     public IList<string> Items { get; } = new List<string>();
     public string Title { get; set; }
 
-    void FromIndex()
-    {
-        SelectedIndexChanged?.Invoke(this, EventArgs.Empty);
-        var i = SelectedIndex;
-        Sync(SelectedItemProperty, i < 0 || i >= Items.Count ? null : ItemsSource != null ? ItemsSource[i] : Items[i]);
-    }
+    void FromIndex() => Sync(SelectedItemProperty, SelectedIndex is var i && i >= 0 && i < Items.Count ? ItemsSource != null ? ItemsSource[i] : Items[i] : null);
 
     void FromItem() => Sync(SelectedIndexProperty, ItemsSource?.IndexOf(SelectedItem) ?? Items.IndexOf(SelectedItem as string));
 
@@ -125,7 +107,6 @@ public class ActivityIndicator : View
 {
     public static readonly BindableProperty IsRunningProperty = Of<bool>("IsRunning");
 
-    public bool IsRunning { get => (bool)GetValue(IsRunningProperty); set => SetValue(IsRunningProperty, value); }
     public Color Color { get; set; }
 }
 
@@ -141,55 +122,29 @@ public class Image : View
 
 public class WebView : View
 {
-    public WebViewSource Source { get; set; }
+    public HtmlWebViewSource Source { get; set; }
 }
 
-public abstract class WebViewSource { }
-
-public class HtmlWebViewSource : WebViewSource
+public class HtmlWebViewSource
 {
     public string Html { get; set; }
 }
 
-public class UrlWebViewSource : WebViewSource
+public class TapGestureRecognizer : Element
 {
-    public string Url { get; set; }
-}
+    public static readonly BindableProperty CommandProperty = Cmd, CommandParameterProperty = Arg;
 
-public class GestureRecognizer : Element { }
-
-public class TapGestureRecognizer : GestureRecognizer
-{
-    public static readonly BindableProperty CommandProperty = Of<ICommand>("Command"), CommandParameterProperty = Of<object>("CommandParameter");
-
-    public event EventHandler Tapped;
-
-    public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-    public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-
-    public void SendTapped(View sender)
-    {
-        Run(Command, CommandParameter);
-        Tapped?.Invoke(sender, EventArgs.Empty);
-    }
+    public void SendTapped(View sender) => RunCommand();
 }
 
 public class SwipeItem : Element
 {
-    public static readonly BindableProperty CommandProperty = Of<ICommand>("Command"), CommandParameterProperty = Of<object>("CommandParameter");
+    public static readonly BindableProperty CommandProperty = Cmd, CommandParameterProperty = Arg;
 
-    public event EventHandler Invoked;
-
-    public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-    public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
     public string Text { get; set; }
     public Color BackgroundColor { get; set; }
 
-    public void OnInvoked()
-    {
-        Run(Command, CommandParameter);
-        Invoked?.Invoke(this, EventArgs.Empty);
-    }
+    public void OnInvoked() => RunCommand();
 }
 
 public static class AutomationProperties

@@ -5,6 +5,7 @@ public abstract class Element : BindableObject
 {
     readonly List<Element> _kids = new(), _hidden = new();
     Element _parent;
+    internal ResourceDictionary _resources;
 
     // A new parent re-applies implicit styles, the inherited BindingContext and the bindings of the branch.
     public Element Parent
@@ -21,32 +22,22 @@ public abstract class Element : BindableObject
 
     public IReadOnlyList<Element> LogicalChildren => _kids;
     public string StyleId { get; set; }
-    public IList<Effect> Effects { get; } = new List<Effect>();
+    public IList<RoutingEffect> Effects { get; } = new List<RoutingEffect>();
+    public ResourceDictionary Resources { get => _resources ??= new(); set => _resources = value; }
 
     public void AddLogicalChild(Element element) => Adopt(element);
     public void RemoveLogicalChild(Element element) => Drop(element);
-
-    public object FindByName(string name)
-    {
-        for (var e = this; e != null; e = e.Parent)
-            if (Internals.NameScope.GetNameScope(e) is { } scope) return scope.FindByName(name);
-        return null;
-    }
-
-    public bool TryGetResource(string key, out object value)
-    {
-        for (var e = this; e != null; e = e.Parent)
-            if (e.OwnResources?.TryGetValue(key, out value) == true) return true;
-        value = null;
-        return Application.Current?.OwnResources?.TryGetValue(key, out value) == true;
-    }
+    public object FindByName(string name) => Up().Select(Internals.NameScope.GetNameScope).FirstOrDefault(s => s != null)?.FindByName(name);
 
     protected virtual void OnParentSet() { }
 
-    internal virtual ResourceDictionary OwnResources => null;
     internal virtual void Restyle() { }
     internal IEnumerable<Element> Descendants() => _kids.SelectMany(k => k.Descendants().Prepend(k));
-    internal Element FindUp(Func<Element, bool> match) => match(this) ? this : _parent?.FindUp(match);
+
+    internal IEnumerable<Element> Up()
+    {
+        for (var e = this; e != null; e = e._parent) yield return e;
+    }
 
     internal void Adopt(Element child, bool logical = true, int index = -1)
     {
@@ -56,11 +47,9 @@ public abstract class Element : BindableObject
         child.Parent = this;
     }
 
-    internal bool Drop(Element child)
+    internal void Drop(Element child)
     {
-        if (child == null || !(_kids.Remove(child) | _hidden.Remove(child))) return false;
-        if (child.Parent == this) child.Parent = null;
-        return true;
+        if (child != null && (_kids.Remove(child) | _hidden.Remove(child)) && child.Parent == this) child.Parent = null;
     }
 
     internal void Swap<T>(ref T field, T value) where T : Element
@@ -71,8 +60,10 @@ public abstract class Element : BindableObject
 
     internal override void Propagate(object context)
     {
-        foreach (var k in _kids.Concat(_hidden).ToArray()) k.Inherit(context);
+        foreach (var k in All) k.Inherit(context);
     }
+
+    Element[] All => [.. _kids, .. _hidden];
 
     void Refresh()
     {
@@ -80,7 +71,7 @@ public abstract class Element : BindableObject
         _inherited = _parent?.BindingContext;
         ApplyBindings(true);
         ContextCheck();
-        foreach (var k in _kids.Concat(_hidden).ToArray()) k.Refresh();
+        foreach (var k in All) k.Refresh();
     }
 }
 
@@ -133,13 +124,13 @@ public class ElementCollection<T> : ObservableCollection<T> where T : BindableOb
 
     void On(T item, int index)
     {
-        if (item is Behavior b) b.AttachTo(_owner);
+        if (item is Behavior b) b.OnAttachedTo(_owner);
         else (_owner as Element)?.Adopt(item as Element, _mode < 2, _mode == 0 ? index : -1);
     }
 
     void Off(T item)
     {
-        if (item is Behavior b) b.DetachFrom(_owner);
+        if (item is Behavior b) b.OnDetachingFrom(_owner);
         else (_owner as Element)?.Drop(item as Element);
     }
 }

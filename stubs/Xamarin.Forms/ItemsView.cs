@@ -3,7 +3,7 @@ namespace Xamarin.Forms;
 
 public abstract class ItemsView<T> : View where T : Element
 {
-    public static readonly BindableProperty ItemsSourceProperty = Of<IEnumerable>("ItemsSource", null, BindingMode.OneWay, (b, o, n) => ((ItemsView<T>)b)._sync.Set((IEnumerable)n)),
+    public static readonly BindableProperty ItemsSourceProperty = Of<IEnumerable>("ItemsSource", changed: (b, o, n) => ((ItemsView<T>)b)._sync.Set((IEnumerable)n)),
         SelectedItemProperty = Of<object>("SelectedItem", null, BindingMode.TwoWay);
     readonly ItemsSync _sync;
     DataTemplate _template;
@@ -30,49 +30,42 @@ public abstract class ItemsView<T> : View where T : Element
 
 public class ListView() : ItemsView<Cell>(i => new TextCell { Text = i?.ToString() })
 {
-    public ListViewSelectionMode SelectionMode { get; set; } = ListViewSelectionMode.Single;
+    public SelectionMode SelectionMode { get; set; } = SelectionMode.Single;
     public bool HasUnevenRows { get; set; }
 }
 
 public class CollectionView() : ItemsView<View>(i => new Label { Text = i?.ToString() })
 {
     public SelectionMode SelectionMode { get; set; }
-    public ItemsLayout ItemsLayout { get; set; }
+    public GridItemsLayout ItemsLayout { get; set; }
 }
 
-public abstract class ItemsLayout([Parameter("Orientation")] ItemsLayoutOrientation orientation)
+public class GridItemsLayout([Parameter("Orientation")] StackOrientation orientation)
 {
-    public ItemsLayoutOrientation Orientation { get; } = orientation;
+    public StackOrientation Orientation { get; } = orientation;
 }
-
-public class GridItemsLayout([Parameter("Orientation")] ItemsLayoutOrientation orientation) : ItemsLayout(orientation);
 
 public abstract class Cell : Element
 {
-    public event EventHandler Tapped;
-
     public bool IsEnabled { get; set; } = true;
 
     public virtual void OnTapped()
     {
-        if (Parent is ListView list && list.SelectionMode != ListViewSelectionMode.None) list.SelectedItem = BindingContext;
-        Tapped?.Invoke(this, EventArgs.Empty);
+        if (Parent is ListView list && list.SelectionMode != SelectionMode.None) list.SelectedItem = BindingContext;
     }
 }
 
 public class TextCell : Cell
 {
-    public static readonly BindableProperty TextProperty = Of<string>("Text"), CommandProperty = Of<ICommand>("Command"), CommandParameterProperty = Of<object>("CommandParameter");
+    public static readonly BindableProperty TextProperty = Of<string>("Text"), CommandProperty = Cmd, CommandParameterProperty = Arg;
 
     public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-    public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
-    public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
     public Color TextColor { get; set; }
 
     public override void OnTapped()
     {
         base.OnTapped();
-        Run(Command, CommandParameter);
+        RunCommand();
     }
 }
 
@@ -104,21 +97,12 @@ public class TableView : View
 }
 
 // Unlike real XF, sections are elements (logical children of the table).
-public abstract class TableSectionBase<T> : Element, ICollection<T> where T : Element
+public class TableRoot : Element
 {
-    public string Title { get; set; }
-    public int Count => LogicalChildren.Count;
-    public bool IsReadOnly => false;
-
-    public void Add(T item) => Adopt(item);
-    public bool Contains(T item) => LogicalChildren.Contains(item);
-    public bool Remove(T item) => Drop(item);
-    public void Clear() => this.ToList().ForEach(c => Drop(c));
-    public void CopyTo(T[] array, int arrayIndex) => this.ToList().CopyTo(array, arrayIndex);
-    public IEnumerator<T> GetEnumerator() => LogicalChildren.Cast<T>().GetEnumerator();
-    IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+    public void Add(TableSection section) => Adopt(section);
 }
 
-public class TableRoot : TableSectionBase<TableSection> { }
-
-public class TableSection : TableSectionBase<Cell> { }
+public class TableSection : Element
+{
+    public void Add(Cell cell) => Adopt(cell);
+}

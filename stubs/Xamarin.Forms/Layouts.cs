@@ -6,8 +6,6 @@ public abstract class Layout : View
     public static readonly BindableProperty PaddingProperty = Of<Thickness>("Padding");
 
     public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
-
-    protected virtual void LayoutChildren(double x, double y, double width, double height) { }
 }
 
 [ContentProperty("Children")]
@@ -26,8 +24,6 @@ public class StackLayout : Layout<View>
 public class AbsoluteLayout : Layout<View>
 {
     public static readonly BindableProperty LayoutBoundsProperty = Of<Rectangle>("LayoutBounds"), LayoutFlagsProperty = Of<AbsoluteLayoutFlags>("LayoutFlags");
-
-    public static double AutoSize => -1;
 
     public static void SetLayoutBounds(BindableObject bindable, Rectangle bounds) => bindable.SetValue(LayoutBoundsProperty, bounds);
     public static void SetLayoutFlags(BindableObject bindable, AbsoluteLayoutFlags flags) => bindable.SetValue(LayoutFlagsProperty, flags);
@@ -73,14 +69,6 @@ public sealed class RowDefinitionCollection : List<RowDefinition> { }
 
 public sealed class ColumnDefinitionCollection : List<ColumnDefinition> { }
 
-[ContentProperty("Content")]
-public class ScrollView : Layout
-{
-    View _content;
-
-    public View Content { get => _content; set => Swap(ref _content, value); }
-}
-
 public class TemplatedView : Layout
 {
     internal Element _root;
@@ -101,6 +89,8 @@ public class ContentView : TemplatedView
 
     public View Content { get => _content; set => Swap(ref _content, value); }
 }
+
+public class ScrollView : ContentView { }
 
 public class Frame : ContentView
 {
@@ -123,7 +113,7 @@ public class SwipeView : ContentView
         set => (_left = value).Owner = this;
     }
 
-    public void Open(OpenSwipeItem openSwipeItem, bool animated = true) { }
+    public void Open(OpenSwipeItem openSwipeItem) { }
 }
 
 public class SwipeItems() : ElementCollection<SwipeItem>(null, 1);
@@ -132,18 +122,17 @@ public static class BindableLayout
 {
     static readonly System.Runtime.CompilerServices.ConditionalWeakTable<BindableObject, ItemsSync> _syncs = new();
 
-    public static readonly BindableProperty ItemsSourceProperty = BindableObject.Of<IEnumerable>("ItemsSource", null, BindingMode.OneWay, (b, o, n) => Sync(b).Set((IEnumerable)n)),
-        ItemTemplateProperty = BindableObject.Of<DataTemplate>("ItemTemplate", null, BindingMode.OneWay, (b, o, n) => Sync(b).Set(GetItemsSource(b)));
+    public static readonly BindableProperty ItemsSourceProperty = BindableObject.Of<IEnumerable>("ItemsSource", changed: (b, o, n) => Sync(b).Set((IEnumerable)n)),
+        ItemTemplateProperty = BindableObject.Of<DataTemplate>("ItemTemplate", changed: (b, o, n) => Sync(b).Set(GetItemsSource(b)));
 
     public static IEnumerable GetItemsSource(BindableObject b) => (IEnumerable)b.GetValue(ItemsSourceProperty);
-    public static DataTemplate GetItemTemplate(BindableObject b) => (DataTemplate)b.GetValue(ItemTemplateProperty);
 
     static ItemsSync Sync(BindableObject b) => _syncs.GetValue(b, layout => new ItemsSync(() =>
     {
         var children = ((Layout<View>)layout).Children;
         children.Clear();
         foreach (var item in GetItemsSource(layout) ?? Array.Empty<object>())
-            children.Add(ItemsSync.Make<View>(GetItemTemplate(layout), item, i => new Label { Text = i?.ToString() }));
+            children.Add(ItemsSync.Make<View>((DataTemplate)layout.GetValue(ItemTemplateProperty), item, i => new Label { Text = i?.ToString() }));
     }));
 }
 
@@ -165,7 +154,7 @@ public class RadioButton : TemplatedView
 
     internal bool In(BindableObject layout) => GroupName == null || GroupName == RadioButtonGroup.GetGroupName(layout);
 
-    Element Group() => Parent?.FindUp(e => RadioButtonGroup.GetGroupName(e) != null && In(e));
+    Element Group() => Parent?.Up().FirstOrDefault(e => RadioButtonGroup.GetGroupName(e) != null && In(e));
 
     // Checking one sets its group's SelectedValue and unchecks the others.
     void Checked(bool value)
@@ -173,7 +162,7 @@ public class RadioButton : TemplatedView
         if (!value) return;
         var scope = Group();
         scope?.SetValue(RadioButtonGroup.SelectedValueProperty, Value);
-        for (scope ??= this; scope.Parent != null && RadioButtonGroup.GetGroupName(scope) == null;) scope = scope.Parent;
+        scope ??= Up().First(e => e.Parent == null || RadioButtonGroup.GetGroupName(e) != null);
         foreach (var r in scope.Descendants().OfType<RadioButton>().Where(r => r != this && r.GroupName == GroupName)) r.IsChecked = false;
     }
 }

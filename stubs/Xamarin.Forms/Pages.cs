@@ -3,23 +3,18 @@ namespace Xamarin.Forms;
 
 public interface INavigation
 {
-    IReadOnlyList<Page> NavigationStack { get; }
     Task PushAsync(Page page);
     Task<Page> PopAsync();
 }
 
 public class Application : Element
 {
-    ResourceDictionary _resources;
     Page _mainPage;
 
     public Application() => Current = this;
 
     public static Application Current { get; set; }
-    public ResourceDictionary Resources { get => _resources ??= new(); set => _resources = value; }
     public Page MainPage { get => _mainPage; set => Swap(ref _mainPage, value); }
-
-    internal override ResourceDictionary OwnResources => _resources;
 }
 
 public class Page : VisualElement
@@ -30,7 +25,6 @@ public class Page : VisualElement
     public static Func<Page, string, string, string, string, Task<bool>> AlertHandler { get; set; }
 
     public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
-    public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
 
     public Task DisplayAlert(string title, string message, string cancel) => DisplayAlert(title, message, null, cancel);
     public Task<bool> DisplayAlert(string title, string message, string accept, string cancel) => AlertHandler?.Invoke(this, title, message, accept, cancel) ?? Task.FromResult(false);
@@ -45,49 +39,25 @@ public class ContentPage : Page
 }
 
 [ContentProperty("Children")]
-public abstract class MultiPage<T> : Page where T : Page
+public class TabbedPage : Page
 {
-    T _current;
+    public TabbedPage() => Children = new ElementCollection<Page>(this);
 
-    protected MultiPage() => Children = new ElementCollection<T>(this);
-
-    public event EventHandler CurrentPageChanged;
-
-    public IList<T> Children { get; }
-
-    public T CurrentPage
-    {
-        get => _current ?? Children.FirstOrDefault();
-        set
-        {
-            _current = value;
-            OnPropertyChanged();
-            CurrentPageChanged?.Invoke(this, EventArgs.Empty);
-        }
-    }
+    public IList<Page> Children { get; }
 }
-
-public class TabbedPage : MultiPage<Page> { }
 
 // The stack is the logical children, root first.
 public class NavigationPage : Page, INavigation
 {
-    public NavigationPage() { }
-
-    public NavigationPage(Page root) => PushAsync(root);
-
-    public event EventHandler<NavigationEventArgs> Pushed, Popped;
+    public event EventHandler<NavigationEventArgs> Popped;
 
     public Page CurrentPage => (Page)LogicalChildren.LastOrDefault();
-    public Page RootPage => (Page)LogicalChildren.FirstOrDefault();
     public Color BarBackgroundColor { get; set; }
     public Color BarTextColor { get; set; }
-    IReadOnlyList<Page> INavigation.NavigationStack => LogicalChildren.Cast<Page>().ToList();
 
     public Task PushAsync(Page page)
     {
         Adopt(page);
-        Pushed?.Invoke(this, new NavigationEventArgs(page));
         return Task.CompletedTask;
     }
 
@@ -95,7 +65,7 @@ public class NavigationPage : Page, INavigation
     {
         var page = LogicalChildren.Count > 1 ? CurrentPage : null;
         Drop(page);
-        if (page != null) Popped?.Invoke(this, new NavigationEventArgs(page));
+        if (page != null) Popped?.Invoke(this, new(page));
         return Task.FromResult(page);
     }
 }

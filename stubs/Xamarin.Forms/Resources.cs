@@ -6,25 +6,22 @@ public class ResourceDictionary
     readonly Dictionary<string, object> _values = new();
 
     public ICollection<ResourceDictionary> MergedDictionaries { get; } = new List<ResourceDictionary>();
-    public Uri Source { get; set; }
 
     public object this[string index]
     {
-        get => TryGetValue(index, out var value) ? value : throw new KeyNotFoundException($"The resource '{index}' is not present in the dictionary.");
+        get => Get(index) ?? throw new KeyNotFoundException($"The resource '{index}' is not present in the dictionary.");
         set => _values[index] = value;
     }
 
     public void Add(string key, object value) => _values[key] = value;
     public void Add(Style style) => _values[style.TargetType.FullName] = style;
-    public bool ContainsKey(string key) => _values.ContainsKey(key);
+    public bool TryGetValue(string key, out object value) => (value = Get(key)) != null;
 
-    public bool TryGetValue(string key, out object value)
-    {
-        if (_values.TryGetValue(key, out value)) return true;
-        foreach (var merged in MergedDictionaries.Reverse())
-            if (merged.TryGetValue(key, out value)) return true;
-        return false;
-    }
+    // From the first of the chain (dictionaries, elements' resources, then the application's) that has the key.
+    internal static object Find(IEnumerable<object> chain, string key) =>
+        chain.Append(Application.Current).Select(o => (o as ResourceDictionary ?? (o as Element)?._resources)?.Get(key)).FirstOrDefault(x => x != null);
+
+    object Get(string key) => _values.TryGetValue(key, out var v) ? v : MergedDictionaries.Reverse().Select(m => m.Get(key)).FirstOrDefault(x => x != null);
 }
 
 [ContentProperty("Setters")]
@@ -43,22 +40,17 @@ public sealed class Setter
     public string TargetName { get; set; }
 }
 
-public abstract class TriggerBase(Type targetType) : BindableObject
+public sealed class DataTrigger(Type targetType)
 {
     public Type TargetType { get; } = targetType;
-    public IList<Setter> Setters { get; } = new List<Setter>();
-}
-
-[ContentProperty("Setters")]
-public sealed class DataTrigger([Parameter("TargetType")] Type targetType) : TriggerBase(targetType)
-{
-    public BindingBase Binding { get; set; }
+    public Binding Binding { get; set; }
     public object Value { get; set; }
+    public IList<Setter> Setters { get; } = new List<Setter>();
 }
 
 public static class VisualStateManager
 {
-    public static readonly BindableProperty VisualStateGroupsProperty = BindableProperty.CreateAttached("VisualStateGroups", typeof(VisualStateGroupList), typeof(VisualElement), defaultValueCreator: b => new VisualStateGroupList());
+    public static readonly BindableProperty VisualStateGroupsProperty = BindableObject.Of<VisualStateGroupList>("VisualStateGroups");
 
     public static void SetVisualStateGroups(VisualElement visualElement, VisualStateGroupList value) => visualElement.SetValue(VisualStateGroupsProperty, value);
 }
@@ -79,24 +71,11 @@ public sealed class VisualState
     public IList<Setter> Setters { get; } = new List<Setter>();
 }
 
-public class ElementTemplate
+public abstract class ElementTemplate(Func<object> loadTemplate)
 {
-    internal ElementTemplate(Func<object> loadTemplate = null) => LoadTemplate = loadTemplate;
-
-    public Func<object> LoadTemplate { get; set; }
-
-    public object CreateContent() => LoadTemplate?.Invoke();
+    public object CreateContent() => loadTemplate();
 }
 
-public class DataTemplate : ElementTemplate
-{
-    public DataTemplate() { }
-    public DataTemplate(Type type) : base(() => Activator.CreateInstance(type)) { }
-    public DataTemplate(Func<object> loadTemplate) : base(loadTemplate) { }
-}
+public class DataTemplate(Func<object> loadTemplate) : ElementTemplate(loadTemplate);
 
-public class ControlTemplate : ElementTemplate
-{
-    public ControlTemplate() { }
-    public ControlTemplate(Func<object> createTemplate) : base(createTemplate) { }
-}
+public class ControlTemplate(Func<object> createTemplate) : ElementTemplate(createTemplate);

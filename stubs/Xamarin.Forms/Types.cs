@@ -1,28 +1,19 @@
 // Stand-in for Xamarin.Forms (no screen): value types, image sources, enums, event arguments and XAML attributes.
 namespace Xamarin.Forms;
 
-[Flags]
-public enum FontAttributes { None, Bold, Italic }
-public enum TextAlignment { Start, Center, End }
+public enum FontAttributes { None, Bold }
+public enum TextAlignment { Start, Center }
 public enum StackOrientation { Vertical, Horizontal }
 public enum LayoutAlignment { Start, Center, End, Fill }
 public enum GridUnitType { Absolute, Star, Auto }
-[Flags]
-public enum AbsoluteLayoutFlags { None, XProportional, YProportional, PositionProportional, WidthProportional, HeightProportional = 8, SizeProportional = 12, All = 15 }
-public enum OpenSwipeItem { LeftItems, TopItems, RightItems, BottomItems }
-public enum ListViewSelectionMode { None, Single }
-public enum SelectionMode { None, Single, Multiple }
-public enum ItemsLayoutOrientation { Vertical, Horizontal }
+public enum AbsoluteLayoutFlags { None, PositionProportional = 3, All = 15 }
+public enum OpenSwipeItem { LeftItems }
+public enum SelectionMode { None, Single }
 
 public readonly record struct Color(double R, double G, double B, double A)
 {
     public static readonly Color Default = new(-1, -1, -1, -1), Transparent = FromHex("#0FFF"), White = FromHex("FFF"), Black = FromHex("000"), Red = FromHex("F00"),
         Green = FromHex("008000"), Gold = FromHex("FFD700"), Orange = FromHex("FFA500"), LightGray = FromHex("D3D3D3"), DarkGray = FromHex("A9A9A9"), DimGray = FromHex("696969"), LightBlue = FromHex("ADD8E6");
-
-    public Color(double r, double g, double b) : this(r, g, b, 1) { }
-
-    public static Color FromRgba(int r, int g, int b, int a) => new(r / 255.0, g / 255.0, b / 255.0, a / 255.0);
-    public static Color FromRgb(int r, int g, int b) => FromRgba(r, g, b, 255);
 
     // #RGB, #ARGB, #RRGGBB or #AARRGGBB.
     public static Color FromHex(string hex)
@@ -30,7 +21,7 @@ public readonly record struct Color(double R, double G, double B, double A)
         hex = hex.TrimStart('#');
         if (hex.Length < 6) hex = string.Concat(hex.Select(c => new string(c, 2)));
         var v = uint.Parse(hex, NumberStyles.HexNumber);
-        return FromRgba((int)(v >> 16 & 255), (int)(v >> 8 & 255), (int)(v & 255), hex.Length > 6 ? (int)(v >> 24) : 255);
+        return new((v >> 16 & 255) / 255.0, (v >> 8 & 255) / 255.0, (v & 255) / 255.0, hex.Length > 6 ? (v >> 24) / 255.0 : 1);
     }
 }
 
@@ -62,14 +53,7 @@ public readonly record struct Rectangle(double X, double Y, double Width, double
 
 public sealed class Keyboard
 {
-    readonly string _name;
-
-    Keyboard(string name) => _name = name;
-
-    public static Keyboard Default { get; } = new("Default");
-    public static Keyboard Numeric { get; } = new("Numeric");
-
-    public override string ToString() => _name;
+    public static readonly Keyboard Default = new(), Numeric = new();
 }
 
 public abstract class Brush
@@ -77,41 +61,21 @@ public abstract class Brush
     public static implicit operator Brush(Color color) => new SolidColorBrush(color);
 }
 
-public class SolidColorBrush(Color color) : Brush
+public class SolidColorBrush([Parameter("Color")] Color color) : Brush
 {
-    public SolidColorBrush() : this(default) { }
-
-    public Color Color { get; set; } = color;
+    public Color Color { get; } = color;
 }
 
-public abstract class ImageSource
-{
-    public static ImageSource FromFile(string file) => new FileImageSource { File = file };
-    public static implicit operator ImageSource(string source) => FromFile(source);
-}
+public abstract class ImageSource { }
 
 public sealed class FileImageSource : ImageSource
 {
     public string File { get; set; }
-    public static implicit operator FileImageSource(string file) => new() { File = file };
-    public override string ToString() => File;
 }
 
-public class TextChangedEventArgs(string oldTextValue, string newTextValue) : EventArgs
+public class ValueChangedEventArgs(double newValue) : EventArgs
 {
-    public string OldTextValue { get; } = oldTextValue;
-    public string NewTextValue { get; } = newTextValue;
-}
-
-public class ValueChangedEventArgs(double oldValue, double newValue) : EventArgs
-{
-    public double OldValue { get; } = oldValue;
     public double NewValue { get; } = newValue;
-}
-
-public class ToggledEventArgs(bool value) : EventArgs
-{
-    public bool Value { get; } = value;
 }
 
 public class NavigationEventArgs(Page page) : EventArgs
@@ -119,14 +83,12 @@ public class NavigationEventArgs(Page page) : EventArgs
     public Page Page { get; } = page;
 }
 
-[AttributeUsage(AttributeTargets.Class)]
 public sealed class ContentPropertyAttribute(string name) : Attribute
 {
     public string Name { get; } = name;
 }
 
 // The XAML attribute that gives a constructor parameter.
-[AttributeUsage(AttributeTargets.Parameter)]
 public sealed class ParameterAttribute(string name) : Attribute
 {
     public string Name { get; } = name;

@@ -5,7 +5,6 @@ public interface INameScope
 {
     object FindByName(string name);
     void RegisterName(string name, object scopedElement);
-    void UnregisterName(string name);
 }
 
 public class NameScope : INameScope
@@ -15,7 +14,6 @@ public class NameScope : INameScope
 
     object INameScope.FindByName(string name) => _names.GetValueOrDefault(name);
     void INameScope.RegisterName(string name, object scopedElement) => _names[name] = scopedElement;
-    void INameScope.UnregisterName(string name) => _names.Remove(name);
 
     public static INameScope GetNameScope(BindableObject bindable) => (INameScope)bindable.GetValue(NameScopeProperty);
     public static void SetNameScope(BindableObject bindable, INameScope value) => bindable.SetValue(NameScopeProperty, value);

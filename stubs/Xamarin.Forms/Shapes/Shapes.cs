@@ -1,10 +1,8 @@
 // Stand-in for Xamarin.Forms (no screen): shapes (brushes kept, nothing drawn).
 namespace Xamarin.Forms.Shapes;
 
-public abstract class Shape : View
+public sealed class Ellipse : View
 {
     public Brush Fill { get; set; }
     public Brush Stroke { get; set; }
 }
-
-public sealed class Ellipse : Shape { }

@@ -4,6 +4,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Xml.Linq;
 using Xamarin.Forms.Internals;
+using static System.Globalization.CultureInfo;
 
 namespace Xamarin.Forms.Xaml;
 
@@ -12,7 +13,6 @@ sealed class XamlLoader
     internal static readonly XNamespace X = "http://schemas.microsoft.com/winfx/2009/xaml";
     const string Xf = "http://xamarin.com/schemas/2014/forms", Tk = "http://xamarin.com/schemas/2020/toolkit", Clr = "clr-namespace:";
     const BindingFlags Static = BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy;
-    static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
     // One markup extension argument: [Key=] and a 'quoted', {nested} or plain value.
     static readonly Regex Arg = new(@"\G\s*(?:(\w+)\s*=)?\s*('[^']*'|\{(?>[^{}]|\{(?<d>)|\}(?<-d>))*(?(d)(?!))\}|[^,]*?)\s*(?:,|$)");
     static readonly ConcurrentDictionary<string, Type> _types = new();
@@ -28,19 +28,17 @@ sealed class XamlLoader
     object Scoped(object o, XElement e, Node up)
     {
         o = o == null ? Create(e, up) : Fill(o, e, up, null);
-        if (o is BindableObject b)
-            NameScope.SetNameScope(b, _names);
+        (o as BindableObject)?.SetValue(NameScope.NameScopeProperty, _names);
         return o;
     }
 
     object Create(XElement e, Node up)
     {
         var t = TypeOf(e);
-        if (t == typeof(DataTemplate) || t == typeof(ControlTemplate))
+        if (t.IsSubclassOf(typeof(ElementTemplate)))
         {
             var child = e.Elements().Single();
-            Func<object> make = () => new XamlLoader(_root, this).Scoped(null, child, up);
-            return t == typeof(DataTemplate) ? new DataTemplate(make) : new ControlTemplate(make);
+            return Activator.CreateInstance(t, (Func<object>)(() => new XamlLoader(_root, this).Scoped(null, child, up)));
         }
         if (e.Attribute("Source") is { } src && t == typeof(ResourceDictionary))
         {
@@ -107,7 +105,7 @@ sealed class XamlLoader
             {
                 var v = Create(k, n);
                 if (col is not ResourceDictionary rd)
-                    col.GetType().GetMethods().First(a => a.Name == "Add" && a.GetParameters().Length == 1 && a.GetParameters()[0].ParameterType.IsInstanceOfType(v)).Invoke(col, [v]);
+                    ((dynamic)col).Add((dynamic)v);
                 else if (k.Attribute(X + "Key") is { } key)
                     rd.Add(key.Value, v);
                 else if (v is Style s)
@@ -135,9 +133,8 @@ sealed class XamlLoader
     void Set(object o, Prop m, object v, XElement e, Node n)
     {
         if (m.Ev != null)
-            m.Ev.AddEventHandler(o, Delegate.CreateDelegate(m.Ev.EventHandlerType, _root,
-                _root.GetType().GetMethod((string)v, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)));
-        else if (v is BindingBase b && m.Bp != null && !typeof(BindingBase).IsAssignableFrom(m.Type))
+            m.Ev.AddEventHandler(o, Delegate.CreateDelegate(m.Ev.EventHandlerType, _root, (string)v));
+        else if (v is Binding b && m.Bp != null)
             ((BindableObject)o).SetBinding(m.Bp, b);
         else if (m.Pi?.CanWrite == true)
             m.Pi.SetValue(o, Fit(v, o is Setter { Property: not null } s && m.Pi.Name == "Value" ? s.Property.ReturnType : m.Type, e, n));
@@ -154,30 +151,22 @@ sealed class XamlLoader
         var args = Arg.Matches(m.Groups[2].Value).Where(a => a.Length > 0).Select(a => (Key: a.Groups[1].Success ? a.Groups[1].Value : "Path",
             Value: a.Groups[2].Value.StartsWith('\'') ? a.Groups[2].Value[1..^1] : Value(a.Groups[2].Value, e, n))).ToList();
         var first = args.FirstOrDefault().Value as string;
-        switch (m.Groups[1].Value.Split(':').Last())
+        return m.Groups[1].Value.Split(':').Last() switch
         {
-            case "Binding":
-                var binding = new Binding { Path = "." };
-                foreach (var (k, v) in args)
-                    Set(binding, Member(binding, k, e), v, e, n);
-                return binding;
-            case "StaticResource":
-                foreach (var o in Chain(n).Append(Application.Current))
-                    if ((o as ResourceDictionary ?? (o as Element)?.OwnResources)?.TryGetValue(first, out var v) == true)
-                        return v;
-                break;
-            case "Reference":
-                for (var l = this; l != null; l = l._outer)
-                    if (l._names.FindByName(first) is { } found)
-                        return found;
-                break;
-            case "Static":
-                return StaticOf(TypeFrom(first.Remove(first.LastIndexOf('.')), e), first.Split('.').Last());
-            case "RelativeSource":
-                return StaticOf(typeof(RelativeBindingSource), first);
-        }
-        throw new XamlParseException("Cannot resolve " + s);
+            "Binding" => args.Aggregate(new Binding(), (b, a) =>
+            {
+                Set(b, Member(b, a.Key, e), a.Value, e, n);
+                return b;
+            }),
+            "StaticResource" => ResourceDictionary.Find(Chain(n), first),
+            "Reference" => Ref(first),
+            "Static" => StaticOf(TypeFrom(first.Remove(first.LastIndexOf('.')), e), first.Split('.').Last()),
+            "RelativeSource" => StaticOf(typeof(RelativeBindingSource), first),
+            _ => null,
+        } ?? throw new XamlParseException("Cannot resolve " + s);
     }
+
+    object Ref(string name) => _names.FindByName(name) ?? _outer?.Ref(name);
 
     static IEnumerable<object> Chain(Node n)
     {
@@ -186,16 +175,8 @@ sealed class XamlLoader
     }
 
     // v as a value of type t: converted from a string, through an implicit operator, or a number changed.
-    object Fit(object v, Type t, XElement e, Node n)
-    {
-        if (v == null || t.IsInstanceOfType(v))
-            return v;
-        if (v is string s)
-            return Convert(s, t, e, n);
-        t = Nullable.GetUnderlyingType(t) ?? t;
-        var op = t.GetMethod("op_Implicit", [v.GetType()]);
-        return op != null ? op.Invoke(null, [v]) : System.Convert.ChangeType(v, t, Inv);
-    }
+    object Fit(object v, Type t, XElement e, Node n) => v is string s && !t.IsInstanceOfType(s) ? Convert(s, t, e, n)
+        : BindableObject.TryConvert(ref v, t) ? v : throw new XamlParseException($"Cannot convert {v} to {t}");
 
     object Convert(string s, Type t, XElement e, Node n)
     {
@@ -203,12 +184,11 @@ sealed class XamlLoader
         if (t == typeof(string) || t == typeof(object))
             return s;
         s = s.Trim();
-        var d = s.Split(',').Select(x => x.Trim() == "AutoSize" ? -1 : double.TryParse(x, NumberStyles.Float, Inv, out var v) ? v : 0).ToArray();
+        var d = s.Split(',').Select(x => x.Trim() == "AutoSize" ? -1 : double.TryParse(x, NumberStyles.Float, InvariantCulture, out var v) ? v : 0).ToArray();
         var dot = s.LastIndexOf('.');
-        var size = s switch { "Micro" => 10, "Small" or "Default" => 14, "Body" => 16, "Medium" => 17, "Subtitle" => 20, "Large" => 22, "Title" => 24, _ => 0d };
-        return t.IsEnum ? Enum.Parse(t, s, true)
-            : t == typeof(double) && size > 0 ? size
-            : t.IsPrimitive || t == typeof(decimal) ? System.Convert.ChangeType(s, t, Inv)
+        var size = s switch { "Small" => 14, "Subtitle" => 20, "Large" => 22, "Title" => 24, _ => 0d };
+        object o = s;
+        return t == typeof(double) && size > 0 ? size
             : t == typeof(Type) ? TypeFrom(s, e)
             // Setter.Property: an attached "Owner.P", or P of the Style's TargetType or of the element holding the visual states.
             : t == typeof(BindableProperty) ? Bp(dot >= 0 ? TypeFrom(s.Remove(dot), e) : Chain(n).Select(o => (o as Style)?.TargetType ?? (o as VisualElement)?.GetType()).First(x => x != null), s.Substring(dot + 1))
@@ -220,8 +200,8 @@ sealed class XamlLoader
             : t == typeof(GridLength) ? Length(s)
             : t == typeof(RowDefinitionCollection) ? Definitions(new RowDefinitionCollection(), s, x => new RowDefinition { Height = x })
             : t == typeof(ColumnDefinitionCollection) ? Definitions(new ColumnDefinitionCollection(), s, x => new ColumnDefinition { Width = x })
-            : t.IsAssignableFrom(typeof(FileImageSource)) ? ImageSource.FromFile(s)
-            : StaticOf(t, s);
+            : t.IsAssignableFrom(typeof(FileImageSource)) ? new FileImageSource { File = s }
+            : BindableObject.TryConvert(ref o, t) ? o : StaticOf(t, s);
     }
 
     static List<T> Definitions<T>(List<T> list, string s, Func<GridLength, T> make)
@@ -231,7 +211,7 @@ sealed class XamlLoader
     }
 
     static GridLength Length(string s) => s == "Auto" ? GridLength.Auto
-        : s.EndsWith('*') ? new GridLength(s == "*" ? 1 : double.Parse(s.TrimEnd('*'), Inv), GridUnitType.Star) : new GridLength(double.Parse(s, Inv));
+        : s.EndsWith('*') ? new GridLength(s == "*" ? 1 : double.Parse(s.TrimEnd('*'), InvariantCulture), GridUnitType.Star) : new GridLength(double.Parse(s, InvariantCulture));
 
     static object StaticOf(Type t, string name) => t.GetField(name, Static)?.GetValue(null) ?? t.GetProperty(name, Static)?.GetValue(null)
         ?? throw new XamlParseException($"No {name} in {t}");

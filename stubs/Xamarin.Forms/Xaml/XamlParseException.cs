@@ -1,6 +1,4 @@
 // Stand-in for Xamarin.Forms (no screen): XAML loading errors.
-using System;
-
 namespace Xamarin.Forms.Xaml;
 
 public class XamlParseException(string message) : Exception(message);
