@@ -106,7 +106,7 @@ public sealed class Program : SynchronizationContext
                 Slider x => "slider: " + x.Value.ToString(CultureInfo.InvariantCulture),
                 Picker x => $"picker: {x.SelectedItem ?? "(none)"} [{string.Join(", ", x.Items.Select((o, i) => $"{i}={o}"))}]",
                 Button x => "button: " + (Clean(x.Text) is var t && t != "" && t == x.Text ? t : AutomationProperties.GetName(x) ?? t),
-                TextCell x => "> " + x.Text,
+                TextCell x => Mark(e, owner) + x.Text,
                 RadioButton x => $"({(x.IsChecked ? "x" : " ")}) {(Summary(x) is var s && s != "" ? s : x.Content ?? x.Value)}",
                 WebView { Source: HtmlWebViewSource h } => string.Join("\n", Regex.Split(h.Html ?? "", "<[^>]*>").Select(l => System.Net.WebUtility.HtmlDecode(l.Trim())).Where(l => l != "")),
                 SwipeItem x => "swipe: " + x.Text,
@@ -114,7 +114,7 @@ public sealed class Program : SynchronizationContext
                 _ => null,
             };
             var unit = e is RadioButton || text == null && (owner != null || !inUnit && HasTap(e));
-            text ??= unit ? (owner != null ? "* " : "tap: ") + Summary(e) : null;
+            text ??= unit ? (owner != null ? Mark(e, owner) : "tap: ") + Summary(e) : null;
             if (e is Page p)
             {
                 WriteLine($"{pad}-- {p.Title} --");
@@ -127,6 +127,9 @@ public sealed class Program : SynchronizationContext
             Walk(e, e is Page || unit ? pad + "  " : pad, inUnit || unit);
         }
     }
+
+    // a list item or grid row: "*" when it is its list's selected item
+    private static string Mark(Element e, Element owner) => owner?.GetType().GetProperty("SelectedItem")?.GetValue(owner) is { } item && item == e.BindingContext ? "* " : "> ";
 
     private static bool Off(Element e) => e is VisualElement { IsEnabled: false } or Cell { IsEnabled: false };
 
