@@ -4,7 +4,6 @@ using Prism.Navigation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -50,7 +49,7 @@ namespace BelneRel.XF.ViewModels
 
         public override void Load(INavigationParameters parameters)
         {
-            _cruiseID = Preferences.Get("SelectedCruiseID", (string)null);
+            _cruiseID = CurrentCruiseID;
             _stratumCode = parameters.GetValue<string>("StratumCode");
             var args = new { cruiseID = _cruiseID, code = _stratumCode };
             FieldSetups = _database.Query<T>($"SELECT * FROM {_kind}FieldSetup WHERE CruiseID = @cruiseID AND StratumCode = @code ORDER BY FieldOrder", args);

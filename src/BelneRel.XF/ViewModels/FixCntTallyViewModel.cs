@@ -6,7 +6,6 @@ using Prism.Navigation;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -31,7 +30,7 @@ namespace BelneRel.XF.ViewModels
             var stratum = parameters.GetValue<string>("StratumCode");
             Title = $"Unit {_unit} Plot {_plot} Stratum {stratum}";
             var populations = _database.Query<TallyPopulation>("SELECT * FROM TallyPopulation WHERE CruiseID = @cruiseID AND StratumCode = @stratum AND FixCNTField IS NOT NULL",
-                new { cruiseID = Preferences.Get("SelectedCruiseID", (string)null), stratum });
+                new { cruiseID = CurrentCruiseID, stratum });
             foreach (var p in populations)
             {
                 var values = _database.Query<double>($"SELECT {p.FixCNTField} FROM Tree WHERE {Where}", Args(p, 0));

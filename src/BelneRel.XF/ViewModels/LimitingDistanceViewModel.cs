@@ -69,7 +69,7 @@ namespace BelneRel.XF.ViewModels
             UseNewLimitingDistanceCalculator = new AppSettings().UseNewLimitingDistanceCalculator;
             var args = new
             {
-                cruiseID = Preferences.Get("SelectedCruiseID", (string)null),
+                cruiseID = CurrentCruiseID,
                 unit = parameters.GetValue<string>("CuttingUnitCode"),
                 plot = parameters.GetValue<int>("PlotNumber"),
                 stratum = parameters.GetValue<string>("StratumCode"),

@@ -2,7 +2,6 @@ using BelneRel.XF.Data;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CruiseDAL.V3.Models;
 using Prism.Navigation;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -18,7 +17,7 @@ namespace BelneRel.XF.ViewModels
         {
             Plot = _database.QueryFirst<Plot>("SELECT * FROM Plot WHERE CruiseID = @cruiseID AND CuttingUnitCode = @unit AND PlotNumber = @plot", new
             {
-                cruiseID = Preferences.Get("SelectedCruiseID", (string)null),
+                cruiseID = CurrentCruiseID,
                 unit = parameters.GetValue<string>("CuttingUnitCode"),
                 plot = parameters.GetValue<int>("PlotNumber"),
             });

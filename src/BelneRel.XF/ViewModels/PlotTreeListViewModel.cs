@@ -7,7 +7,6 @@ using Prism.Navigation;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -41,7 +40,7 @@ namespace BelneRel.XF.ViewModels
             _database = database;
         }
 
-        private object Args => new { cruiseID = Preferences.Get("SelectedCruiseID", (string)null), unit = _unitCode };
+        private object Args => new { cruiseID = CurrentCruiseID, unit = _unitCode };
 
         public override void Load(INavigationParameters parameters)
         {
@@ -65,7 +64,7 @@ namespace BelneRel.XF.ViewModels
             {
                 Trees = _database.Query<Tree>("SELECT * FROM Tree WHERE CruiseID = @cruiseID AND CuttingUnitCode = @unit AND PlotNumber IS NOT NULL AND (@plot IS NULL OR PlotNumber = @plot) " +
                     "AND (NOT @errors OR TreeID IN (SELECT TreeID FROM TreeError WHERE NOT IsResolved)) ORDER BY PlotNumber, TreeNumber",
-                    new { cruiseID = Preferences.Get("SelectedCruiseID", (string)null), unit = _unitCode, plot = int.TryParse(PlotFilter, out var n) ? n : (int?)null, errors = OnlyShowTreesWithErrorsOrWarnings });
+                    new { cruiseID = CurrentCruiseID, unit = _unitCode, plot = int.TryParse(PlotFilter, out var n) ? n : (int?)null, errors = OnlyShowTreesWithErrorsOrWarnings });
             }
         }
 

@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CruiseDAL.V3.Models;
 using Prism.Navigation;
 using System.ComponentModel;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -18,7 +17,7 @@ namespace BelneRel.XF.ViewModels
 
         public override void Load(INavigationParameters parameters)
             => Sale = _database.QueryFirst<Sale>("SELECT * FROM Sale WHERE SaleID = (SELECT SaleID FROM Cruise WHERE CruiseID = @cruiseID)",
-                new { cruiseID = Preferences.Get("SelectedCruiseID", (string)null) });
+                new { cruiseID = CurrentCruiseID });
 
         partial void OnSaleChanged(Sale oldValue, Sale newValue)
         {

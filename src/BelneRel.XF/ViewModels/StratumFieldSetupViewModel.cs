@@ -2,7 +2,6 @@ using BelneRel.XF.Data;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CruiseDAL.V3.Models;
 using Prism.Navigation;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -27,7 +26,7 @@ namespace BelneRel.XF.ViewModels
         public override void Load(INavigationParameters parameters)
         {
             Stratum = _database.QueryFirst<Stratum>("SELECT * FROM Stratum WHERE CruiseID = @cruiseID AND StratumCode = @code",
-                new { cruiseID = Preferences.Get("SelectedCruiseID", (string)null), code = parameters.GetValue<string>("StratumCode") });
+                new { cruiseID = CurrentCruiseID, code = parameters.GetValue<string>("StratumCode") });
             TreeFieldSetupViewModel.Load(parameters);
             LogFieldSetupViewModel.Load(parameters);
         }

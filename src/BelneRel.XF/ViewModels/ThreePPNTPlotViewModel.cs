@@ -6,7 +6,6 @@ using CruiseDAL.V3.Models;
 using Prism.Navigation;
 using System;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -30,7 +29,7 @@ namespace BelneRel.XF.ViewModels
 
         public override void Load(INavigationParameters parameters) => StratumPlot = new Plot_Stratum
         {
-            CruiseID = Preferences.Get("SelectedCruiseID", (string)null),
+            CruiseID = CurrentCruiseID,
             CuttingUnitCode = parameters.GetValue<string>("CuttingUnitCode"),
             StratumCode = parameters.GetValue<string>("StratumCode"),
             PlotNumber = parameters.GetValue<int>("PlotNumber"),

@@ -7,7 +7,6 @@ using Prism.Navigation;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 
 namespace BelneRel.XF.ViewModels
 {
@@ -35,7 +34,7 @@ namespace BelneRel.XF.ViewModels
 
         public AsyncRelayCommand<TreeAuditRule> ShowEditTreeAuditRule { get; }
 
-        private static string CruiseID => Preferences.Get("SelectedCruiseID", (string)null);
+        private static string CruiseID => CurrentCruiseID;
 
         public override void Load(INavigationParameters parameters)
         {

@@ -45,7 +45,7 @@ namespace BelneRel.XF.ViewModels
             _unit = parameters.GetValue<string>("CuttingUnitCode");
             var args = new
             {
-                cruiseID = Preferences.Get("SelectedCruiseID", (string)null),
+                cruiseID = CurrentCruiseID,
                 unit = _unit,
                 stratum = parameters.GetValue<string>("StratumCode"),
                 sg = parameters.GetValue<string>("SampleGroupCode"),
