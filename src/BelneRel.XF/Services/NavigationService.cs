@@ -46,8 +46,6 @@ namespace BelneRel.XF.Services
 
         public Task ShowMessageAsync(string message, string title = "BelneRel") => _navigationPage.CurrentPage.DisplayAlert(title, message, "OK");
 
-        public Task<bool> AskAsync(string message) => _navigationPage.CurrentPage.DisplayAlert("BelneRel", message, "Yes", "No");
-
         private object Resolve(Type type) => type.IsInstanceOfType(this) ? this : type.IsInstanceOfType(_database) ? _database : null;
 
         private void Initialize(Page page)
