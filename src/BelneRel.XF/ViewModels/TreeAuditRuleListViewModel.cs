@@ -34,12 +34,10 @@ namespace BelneRel.XF.ViewModels
 
         public AsyncRelayCommand<TreeAuditRule> ShowEditTreeAuditRule { get; }
 
-        private static string CruiseID => CurrentCruiseID;
-
         public override void Load(INavigationParameters parameters)
         {
             TreeFieldOptions = _database.Query<TreeFieldSetup>("SELECT Field FROM TreeField ORDER BY rowid");
-            TreeAuditRules = _database.Query<TreeAuditRule>("SELECT * FROM TreeAuditRule WHERE CruiseID = @cruiseID ORDER BY Field, rowid", new { cruiseID = CruiseID });
+            TreeAuditRules = _database.Query<TreeAuditRule>("SELECT * FROM TreeAuditRule WHERE CruiseID = @cruiseID ORDER BY Field, rowid", new { cruiseID = CurrentCruiseID });
         }
 
         [RelayCommand]
@@ -52,7 +50,7 @@ namespace BelneRel.XF.ViewModels
                 return;
             }
             _database.Execute("INSERT INTO TreeAuditRule (CruiseID, TreeAuditRuleID, Field, Min, Max, Description) VALUES (@cruiseID, @id, @Field, @Min, @Max, @Description)",
-                new { cruiseID = CruiseID, id = Guid.NewGuid().ToString(), rule.Field, rule.Min, rule.Max, rule.Description });
+                new { cruiseID = CurrentCruiseID, id = Guid.NewGuid().ToString(), rule.Field, rule.Min, rule.Max, rule.Description });
             NewTreeAuditRule = new TreeAuditRule();
             Load(null);
         }
