@@ -21,10 +21,14 @@ namespace BelneRel.XF.Tests
         public async Task TreeEdit_FieldSavedAsItChanges_ErrorOpensErrorEdit()
         {
             using var app = new TestApp("c1");
+            app.Database.Execute("INSERT INTO TreeFieldSetup VALUES ('c1', '01', 'TreeCount', 3)");
             var page = await app.GoAsync("PlotTreeList", "CuttingUnitCode=U1");
             TestApp.Find<NGDataGrid>(page).SelectedItem = ((PlotTreeListViewModel)page.BindingContext).Trees[0];
             TestApp.Find<Button>(page).SendClicked();
             app.Set("DBH", "3");
+            Assert.Equal(3, app.Database.QueryFirst<double>("SELECT DBH FROM Tree WHERE TreeID = 't1'"));
+            app.Set("DBH", "3x", "TreeCount", "99999999999");
+            Assert.Equal(new[] { "3x is not a valid DBH; it is not saved", "99999999999 is not a valid TreeCount; it is not saved" }, app.Messages);
             Assert.Equal(3, app.Database.QueryFirst<double>("SELECT DBH FROM Tree WHERE TreeID = 't1'"));
             TestApp.Find<TextCell>(app.CurrentPage).OnTapped();
             Assert.IsType<TreeErrorEditView>(app.CurrentPage);

@@ -49,8 +49,9 @@ namespace BelneRel.XF.ViewModels
             {
                 value = string.IsNullOrEmpty(field.Value) ? null : Convert.ChangeType(field.Value, typeof(Tree).GetProperty(field.Field).PropertyType, CultureInfo.InvariantCulture);
             }
-            catch (FormatException)
+            catch (Exception e) when (e is FormatException || e is OverflowException)
             {
+                _ = _navigationService.ShowMessageAsync($"{field.Value} is not a valid {field.Field}; it is not saved");
                 return;
             }
             _database.Execute($"UPDATE Tree SET {field.Field} = @value WHERE TreeID = @id", new { value, id = Tree.TreeID });
