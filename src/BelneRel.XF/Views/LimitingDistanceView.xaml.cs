@@ -1,39 +1,32 @@
-using BelneRel.XF.Services;
-using BelneRel.XF.Constants;
+using BelneRel.XF.Controls;
+using BelneRel.XF.ViewModels;
+
+using Prism.Navigation;
+
+
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using BelneRel.XF.Controls;
-using CommunityToolkit.Mvvm.Input;
-using System.IO;
-using System.Linq;
-
 
 namespace BelneRel.XF.Views
 {
     public partial class LimitingDistanceView : InitializableContentPage
     {
-        private static ContentPage LoadXamlPage(string resourceSuffix)
+        private LimitingDistanceViewModel _vm;
+
+        public LimitingDistanceView()
         {
-            var assembly = typeof(LimitingDistanceView).Assembly;
-            using var reader = new StreamReader(assembly.GetManifestResourceStream(assembly.GetManifestResourceNames().First(n => n.EndsWith(resourceSuffix))));
-            return new InitializableContentPage().LoadFromXaml(reader.ReadToEnd());
+            InitializeComponent();
         }
 
-        private object LoadStModeRadioButtonTemplate() => ((ControlTemplate)LoadXamlPage(".Views.LimitingDistanceView.xaml").Resources["radioButtonTemplate"]).CreateContent();
-
-        private object LoadFPSModeRadioButtonTemplate()
+        protected override void OnNavigatedTo(INavigationParameters parameters)
         {
-            var page = LoadXamlPage(".Controls.LimitingDistanceView.xaml");
-            var frame = page.Content;
-            page.Content = null;
-            return frame;
-        }
+            _vm = (LimitingDistanceViewModel)this.BindingContext;
+            if (!_vm.IsInitilized)
+            {
+                _vm.IsInitilized = true;
+            }
 
-        private object LoadBAFModeRadioButtonTemplate() => new ai { parentValues = new object[] { this } }.LoadDataTemplate();
-
-        private sealed partial class ai
-        {
-            internal object[] parentValues;
+            base.OnNavigatedTo(parameters);
         }
     }
 }
