@@ -55,7 +55,7 @@ namespace BelneRel.XF.Services
             {
                 contentPage.Initialize(parameters);
             }
-            else if (page is InitializableTabbedPag tabbedPage)
+            else if (page is InitializableTabbedPage tabbedPage)
             {
                 tabbedPage.Initialize(parameters);
             }

@@ -1,10 +1,14 @@
-namespace BelneRel.XF.Views {
-    
-    [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class AboutView : global::Xamarin.Forms.ContentPage {
-        
-        public AboutView() {
-            this.InitializeComponent();
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace BelneRel.XF.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class AboutView : ContentPage
+    {
+        public AboutView()
+        {
+            InitializeComponent();
         }
     }
 }

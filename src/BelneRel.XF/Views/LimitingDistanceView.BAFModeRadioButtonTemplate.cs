@@ -9,7 +9,7 @@ namespace BelneRel.XF.Views
     public partial class LimitingDistanceView : InitializableContentPage
     {
         #region xaml
-        private sealed partial class ai
+        private sealed partial class BAFModeRadioButtonTemplate
         {
             internal object LoadDataTemplate()
             {

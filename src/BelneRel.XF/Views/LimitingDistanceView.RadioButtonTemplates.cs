@@ -29,9 +29,9 @@ namespace BelneRel.XF.Views
             return frame;
         }
 
-        private object LoadBAFModeRadioButtonTemplate() => new ai { parentValues = new object[] { this } }.LoadDataTemplate();
+        private object LoadBAFModeRadioButtonTemplate() => new BAFModeRadioButtonTemplate { parentValues = new object[] { this } }.LoadDataTemplate();
 
-        private sealed partial class ai
+        private sealed partial class BAFModeRadioButtonTemplate
         {
             internal object[] parentValues;
         }

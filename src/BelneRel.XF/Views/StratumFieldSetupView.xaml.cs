@@ -4,7 +4,7 @@ using Xamarin.Forms.Xaml;
 namespace BelneRel.XF.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class StratumFieldSetupView : BelneRel.XF.Controls.InitializableTabbedPag
+    public partial class StratumFieldSetupView : BelneRel.XF.Controls.InitializableTabbedPage
     {
         public StratumFieldSetupView()
         {

@@ -4,7 +4,7 @@ using Xamarin.Forms;
 
 namespace BelneRel.XF.Controls
 {
-    public class InitializableTabbedPag : TabbedPage
+    public class InitializableTabbedPage : TabbedPage
     {
         internal void Initialize(INavigationParameters parameters) => OnNavigatedTo(parameters);
 
