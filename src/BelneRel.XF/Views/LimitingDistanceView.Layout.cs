@@ -1,6 +1,6 @@
 using BelneRel.XF.Behaviors;
+using BelneRel.XF.Constants;
 using BelneRel.XF.Controls;
-using BelneRel.XF.ViewModels;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -9,7 +9,7 @@ using Xamarin.Forms.Xaml;
 namespace BelneRel.XF.Views
 {
     [XamlCompilation(XamlCompilationOptions.Compile)]
-    public partial class LimitingDistanceView : BelneRel.XF.Controls.InitializableContentPage
+    public partial class LimitingDistanceView : InitializableContentPage
     {
         private Xamarin.CommunityToolkit.UI.Views.Expander _expander;
         private Label _stratumSummaryHeader, _dbhEntryHeader, _slopePCTEntryHeading, _slopeDistanceEntryHeading, _measuringToPickerHeading, _limitingDistanceLabel, _treeInOutLabel, _azimuthEntryHeading, _treeNumberHeading;
@@ -81,7 +81,7 @@ namespace BelneRel.XF.Views
 
             var expandIcon = new Label
             {
-                FontFamily = "FA-solid",
+                FontFamily = Fonts.FAsolid,
                 Text = "\uF078",
             };
             var expandIconTrigger = new DataTrigger(typeof(Label))
